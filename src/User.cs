@@ -1697,6 +1697,8 @@ using UnityEngine;
 			// A fighter already in DAMAGE_3 ignores new damage until that move has played out.
 			if (m_iMove == MOVE.DAMAGE_3) return ;
 
+			// A hit in the air, or while attacking or dashing, knocks the fighter down.
+			bool bFall = m_fY > -60 || m_bAttackFlag || m_bDashFlag;
 			ClearFlag();
 			m_bMoveFlag = true;
 			m_bDamageFlag = true;
@@ -1710,9 +1712,7 @@ using UnityEngine;
 
 			if (m_iDamageType == ATTACK.ATT_STAND)
 			{
-				// This check reads m_bAttackFlag and m_bDashFlag after ClearFlag has already reset
-				// both to false, so only the height test can turn a standing hit into a fall here.
-				if (m_fY > -60 || m_bAttackFlag || m_bDashFlag)
+				if (bFall)
 				{
 					m_iDamageType = ATTACK.ATT_FALL;
 				}

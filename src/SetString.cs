@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SetString : MonoBehaviour {
+
+	public void SetText(string szText)
+	{
+		GetComponent<TextMesh>().text = szText;
+	}
+}
