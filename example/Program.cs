@@ -17,6 +17,7 @@ public static class Program
 
 	public static void Run(TextReader pIn, TextWriter pOut)
 	{
+		m_iPrinted = Engine.m_Events.Count;
 		Engine.LoadScene("title");
 		PrintEvents(pOut);
 		string szLine;
