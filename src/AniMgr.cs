@@ -472,7 +472,7 @@ public class AniMgr {
 			material.SetTextureOffset("_MainTex", new Vector2(0, 0));
 			trans.localScale = new Vector3(material.mainTexture.width/fZoom, 1.0f, material.mainTexture.height/fZoom);
 			Vector3 v = trans.position;
-			v.x = fPosX + (float)pMotion.JX;
+			v.x = fPosX - (float)pMotion.JX;
 			v.y = fPosY + (float)pMotion.JY;
 			trans.position = v;
 			break;
@@ -483,7 +483,7 @@ public class AniMgr {
 			material.SetTextureOffset("_MainTex", new Vector2(1, 0));
 			trans.localScale = new Vector3(material.mainTexture.width/fZoom, 1.0f, material.mainTexture.height/fZoom);
 			Vector3 v2 = trans.position;
-			v2.x = fPosX - (float)pMotion.JX;
+			v2.x = fPosX + (float)pMotion.JX;
 			v2.y = fPosY + (float)pMotion.JY;
 			trans.position = v2;
 			break;

@@ -38,6 +38,7 @@ public class SelectUser : MonoBehaviour {
 			m_iSelectChar = ichar;
 		}else if(m_iSelectChar == ichar)
 		{
+			Global.Instance.m_iSelectChar1 = ichar;
 			Sound.Instance.PlaySound ("select_complete");
 			m_bSelectComplete = true;
 			Global.Instance.SetRandomEnemy();

@@ -434,8 +434,10 @@ public class UserManager : MonoBehaviour
 								EnermyRole.GetComponent<User>().SetDir(User.DIR.DIR_RIGHT);
 						}
 						
-						// In this branch the opponent's AI runs even when connected.
-						EnermyRole.GetComponent<User>().AI();
+						// When connected, the remote fighter is driven by SetMove/SetAttack, so
+						// its AI is skipped here.
+						if (TCP.Instance.m_bConnect == false)
+							EnermyRole.GetComponent<User>().AI();
 					}
 				}
 			

@@ -100,6 +100,13 @@ public class MenuTests
 		Assert.Equal("img/" + Global.Instance.GetSprChar(Global.Instance.m_iStage[0]) + "/0", Play.Texture("SelectEnemy"));
 		Assert.Equal(Global.Instance.m_iStage[0], Global.Instance.m_iSelectChar2);
 		Play.Until(() => Play.Loaded("vs"));
+
+		// billy shows from the start, so one click on him confirms him over the earlier ninja.
+		Play.Load("select");
+		Play.Wait(1);
+		Play.Click("billy");
+		Assert.Equal("play sound/select_complete", Play.Events().Last());
+		Assert.Equal(0, Global.Instance.m_iSelectChar1);
 	}
 
 	[Fact]
