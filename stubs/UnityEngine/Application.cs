@@ -32,6 +32,12 @@ namespace UnityEngine
 		/// </summary>
 		public static Object Load(string path, Type systemTypeInstance)
 		{
+			// Loaded once: scripts ask for a sprite's texture every frame.
+			string szKey = systemTypeInstance.Name + " " + path;
+			Object pAsset;
+			if (m_Loaded.TryGetValue(szKey, out pAsset))
+				return pAsset;
+
 			string szFile = Application.dataPath + "/Resources/" + path;
 			if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && File.Exists(szFile + ".bytes"))
 				szFile += ".bytes";
@@ -42,9 +48,6 @@ namespace UnityEngine
 			else
 				return null;
 
-			Object pAsset;
-			if (m_Loaded.TryGetValue(szFile, out pAsset))
-				return pAsset;
 			byte[] pData = File.ReadAllBytes(szFile);
 			if (szFile.EndsWith(".bytes"))
 				pAsset = new TextAsset() { bytes = pData };
@@ -54,7 +57,7 @@ namespace UnityEngine
 			else
 				pAsset = new AudioClip();
 			pAsset.name = path;
-			m_Loaded[szFile] = pAsset;
+			m_Loaded[szKey] = pAsset;
 			return pAsset;
 		}
 	}
