@@ -65,7 +65,7 @@ public class AniMgr {
 			return null;
 		if (p_iMotion < 0 || p_iMotion >= m_FrameList[p_iFrame].m_MotionList.Count)
 			return null;
-		StrMotion pMotion = (StrMotion)m_FrameList[p_iFrame].m_MotionList[p_iMotion];
+		StrMotion pMotion = m_FrameList[p_iFrame].m_MotionList[p_iMotion];
 		if (pMotion.Motion < 0)
 			return null;
 		
@@ -73,14 +73,14 @@ public class AniMgr {
 	}
 	public int		GetJX()
 	{
-		StrMotion pMotion = (StrMotion)GetMotion();
+		StrMotion pMotion = GetMotion();
 		if (pMotion != null)
 			return pMotion.JX;
 		return 0;
 	}
 	public int		GetJY()
 	{
-		StrMotion pMotion = (StrMotion)GetMotion();
+		StrMotion pMotion = GetMotion();
 		if (pMotion != null)
 			return pMotion.JY;
 		return 0;
@@ -257,8 +257,6 @@ public class AniMgr {
 			return null;
 		}
 		
-		int _count = 0;
-		
 		string txt = _reader.ReadLine();	// read one line at a time to an arday
 		_sourceFile = null;
 		_reader.Dispose();
@@ -280,11 +278,9 @@ public class AniMgr {
 		Release();
 		
 		m_szFilePath	= szFilePath;
-		byte[] RawData 	= new byte[100000];
 		// A missing resource makes _asset null and throws on the next line.
 		TextAsset _asset = Resources.Load(szFileName) as TextAsset;
-		System.IO.MemoryStream _ms = new System.IO.MemoryStream(_asset.bytes);
-		RawData = _ms.ToArray();
+		byte[] RawData 	= _asset.bytes;
 		
 		int offset = 0;
 		
@@ -406,8 +402,8 @@ public class AniMgr {
 			material.SetTextureOffset("_MainTex", new Vector2(0, 0));
 			trans.localScale = new Vector3(material.mainTexture.width/10.0f, 1.0f, material.mainTexture.height/10.0f);
 			Vector3 v = trans.position;
-			v.x = fPosX - (float)pMotion.JX;
-			v.y = fPosY + (float)pMotion.JY;
+			v.x = fPosX - pMotion.JX;
+			v.y = fPosY + pMotion.JY;
 			trans.position = v;
 			break;
 
@@ -417,8 +413,8 @@ public class AniMgr {
 			material.SetTextureOffset("_MainTex", new Vector2(1, 0));
 			trans.localScale = new Vector3(material.mainTexture.width/10.0f, 1.0f, material.mainTexture.height/10.0f);
 			Vector3 v2 = trans.position;
-			v2.x = fPosX + (float)pMotion.JX;
-			v2.y = fPosY + (float)pMotion.JY;
+			v2.x = fPosX + pMotion.JX;
+			v2.y = fPosY + pMotion.JY;
 			trans.position = v2;
 			break;
 		}
@@ -432,8 +428,8 @@ public class AniMgr {
 		material.mainTexture = Resources.Load("img/"+m_szFilePath+"/"+pMotion.Motion, typeof(Texture)) as Texture;
 		// Offsets by half the texture so that fPosX/fPosY act as the corner of the image instead
 		// of its centre.
-		float halfwidth 	= (float)material.mainTexture.width / 2.0f;
-		float halfheight 	= (float)material.mainTexture.height / 2.0f;
+		float halfwidth 	= material.mainTexture.width / 2.0f;
+		float halfheight 	= material.mainTexture.height / 2.0f;
 		switch (d)
 		{
 		case 1:				
@@ -441,8 +437,8 @@ public class AniMgr {
 			material.SetTextureOffset("_MainTex", new Vector2(0, 0));
 			trans.localScale = new Vector3(material.mainTexture.width/10.0f, 1.0f, material.mainTexture.height/10.0f);
 			Vector3 v = trans.position;
-			v.x = fPosX + halfwidth - (float)pMotion.JX;
-			v.y = fPosY - halfheight + (float)pMotion.JY;
+			v.x = fPosX + halfwidth - pMotion.JX;
+			v.y = fPosY - halfheight + pMotion.JY;
 			trans.position = v;
 			break;
 
@@ -451,8 +447,8 @@ public class AniMgr {
 			material.SetTextureOffset("_MainTex", new Vector2(1, 0));
 			trans.localScale = new Vector3(material.mainTexture.width/10.0f, 1.0f, material.mainTexture.height/10.0f);
 			Vector3 v2 = trans.position;
-			v2.x = fPosX - halfwidth + (float)pMotion.JX;
-			v2.y = fPosY - halfheight + (float)pMotion.JY;
+			v2.x = fPosX - halfwidth + pMotion.JX;
+			v2.y = fPosY - halfheight + pMotion.JY;
 			trans.position = v2;
 			break;
 		}
@@ -472,8 +468,8 @@ public class AniMgr {
 			material.SetTextureOffset("_MainTex", new Vector2(0, 0));
 			trans.localScale = new Vector3(material.mainTexture.width/fZoom, 1.0f, material.mainTexture.height/fZoom);
 			Vector3 v = trans.position;
-			v.x = fPosX - (float)pMotion.JX;
-			v.y = fPosY + (float)pMotion.JY;
+			v.x = fPosX - pMotion.JX;
+			v.y = fPosY + pMotion.JY;
 			trans.position = v;
 			break;
 
@@ -483,8 +479,8 @@ public class AniMgr {
 			material.SetTextureOffset("_MainTex", new Vector2(1, 0));
 			trans.localScale = new Vector3(material.mainTexture.width/fZoom, 1.0f, material.mainTexture.height/fZoom);
 			Vector3 v2 = trans.position;
-			v2.x = fPosX + (float)pMotion.JX;
-			v2.y = fPosY + (float)pMotion.JY;
+			v2.x = fPosX + pMotion.JX;
+			v2.y = fPosY + pMotion.JY;
 			trans.position = v2;
 			break;
 		}
