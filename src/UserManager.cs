@@ -76,7 +76,7 @@ public class UserManager : MonoBehaviour
 		// elsewhere skip them once Unity reports them as destroyed.
 		for (int i = 0; i < UserList.Count; i++)
 		{
-			GameObject PlayUser = (GameObject)UserList[i];
+			GameObject PlayUser = UserList[i];
 			if (PlayUser != null)
 				Destroy(PlayUser);
 		}
@@ -90,7 +90,7 @@ public class UserManager : MonoBehaviour
 	{
 		for (int i = 0; i < UserList.Count; i++)
 		{
-			GameObject PlayUser = (GameObject)UserList[i];
+			GameObject PlayUser = UserList[i];
 			if (PlayUser != null)
 			{
 				PlayUser.GetComponent<User>().ClearFlag();
@@ -113,7 +113,7 @@ public class UserManager : MonoBehaviour
 	{
 		for (int i = 0; i < UserList.Count; i++)
 		{
-			GameObject PlayUser = (GameObject)UserList[i];
+			GameObject PlayUser = UserList[i];
 			if (PlayUser != null)
 			{
 				// OPENING goes to every fighter, but WINNER only goes to fighters that are
@@ -133,7 +133,7 @@ public class UserManager : MonoBehaviour
 		// nothing.
 		for (int i = 0; i < UserList.Count; i++)
 		{
-			GameObject PlayUser = (GameObject)UserList[i];
+			GameObject PlayUser = UserList[i];
 			if (PlayUser != null)
 			{
 				if (PlayUser.GetComponent<User>().m_iUserIndex == userindex)
@@ -153,7 +153,7 @@ public class UserManager : MonoBehaviour
 	{
 		for (int i = 0; i < UserList.Count; i++)
 		{
-			GameObject PlayUser = (GameObject)UserList[i];
+			GameObject PlayUser = UserList[i];
 			if (PlayUser != null)
 			{
 				if (PlayUser.GetComponent<User>().m_iUserIndex == iUserIndex)
@@ -178,7 +178,7 @@ public class UserManager : MonoBehaviour
 	{
 		for (int i = 0; i < UserList.Count; i++)
 		{
-			GameObject PlayUser = (GameObject)UserList[i];
+			GameObject PlayUser = UserList[i];
 			if (PlayUser != null)
 			{
 				// Any y greater than -60 counts as airborne.
@@ -194,12 +194,12 @@ public class UserManager : MonoBehaviour
 		{
 			for (int i = 0; i < UserList.Count; i++)
 			{
-				GameObject PlayUser = (GameObject)UserList[i];
+				GameObject PlayUser = UserList[i];
 				if (PlayUser != null)
 				{
 					if (PlayUser.GetComponent<User>().m_iUserIndex == iUserIndex)
 					{
-						return (GameObject)UserList[i];
+						return UserList[i];
 					}
 				}
 			}
@@ -215,12 +215,12 @@ public class UserManager : MonoBehaviour
 		{
 			for (int i = 0; i < UserList.Count; i++)
 			{
-				GameObject PlayUser = (GameObject)UserList[i];
+				GameObject PlayUser = UserList[i];
 				if (PlayUser != null)
 				{
 					if (PlayUser.GetComponent<User>().m_iUserIndex != iUserIndex)
 					{
-						User pUser = (User)PlayUser.GetComponent<User>();
+						User pUser = PlayUser.GetComponent<User>();
 						if (pUser.IsAttack() == true)
 						{
 							return true;
@@ -237,12 +237,12 @@ public class UserManager : MonoBehaviour
 		{
 			for (int i = 0; i < UserList.Count; i++)
 			{
-				GameObject PlayUser = (GameObject)UserList[i];
+				GameObject PlayUser = UserList[i];
 				if (PlayUser != null)
 				{
 					if (PlayUser.GetComponent<User>().m_iUserIndex != iUserIndex)
 					{
-						User pUser = (User)PlayUser.GetComponent<User>();
+						User pUser = PlayUser.GetComponent<User>();
 						pUser.AddX(fX);
 					}
 				}
@@ -260,7 +260,7 @@ public class UserManager : MonoBehaviour
 		{
 			for (int i = 0; i < UserList.Count; i++)
 			{
-				GameObject PlayUser = (GameObject)UserList[i];
+				GameObject PlayUser = UserList[i];
 				if (PlayUser != null)
 				{
 					if (PlayUser.GetComponent<User>().m_iUserIndex != iUserIndex)
@@ -279,12 +279,12 @@ public class UserManager : MonoBehaviour
 		{
 			for (int i = 0; i < UserList.Count; i++)
 			{
-				GameObject PlayUser = (GameObject)UserList[i];
+				GameObject PlayUser = UserList[i];
 				if (PlayUser != null)
 				{
 					if (PlayUser.GetComponent<User>().m_iUserIndex != iUserIndex)
 					{
-						User pUser = (User)PlayUser.GetComponent<User>();
+						User pUser = PlayUser.GetComponent<User>();
 						return (int)pUser.GetDir();
 					}
 				}
@@ -299,12 +299,12 @@ public class UserManager : MonoBehaviour
 		{
 			for (int i = 0; i < UserList.Count; i++)
 			{
-				GameObject PlayUser = (GameObject)UserList[i];
+				GameObject PlayUser = UserList[i];
 				if (PlayUser != null)
 				{
 					if (PlayUser.GetComponent<User>().m_iUserIndex == iUserIndex)
 					{
-						User pUser = (User)PlayUser.GetComponent<User>();
+						User pUser = PlayUser.GetComponent<User>();
 						return pUser.m_iTeam;
 					}
 				}
@@ -332,7 +332,7 @@ public class UserManager : MonoBehaviour
 			{
 				for (int i = 0; i < UserList.Count; i++)
 				{
-					GameObject EnermyRole = (GameObject)UserList[i];
+					GameObject EnermyRole = UserList[i];
 					if (EnermyRole == null)
 						continue;
 					
@@ -372,7 +372,7 @@ public class UserManager : MonoBehaviour
 					{
 						for (int i = 0; i < UserList.Count; i++)
 						{
-							GameObject EnermyRole = (GameObject)UserList[i];
+							GameObject EnermyRole = UserList[i];
 							if (EnermyRole == null)
 								continue;
 							
@@ -387,7 +387,7 @@ public class UserManager : MonoBehaviour
 				{
 					for (int i = 0; i < UserList.Count; i++)
 					{
-						GameObject EnermyRole = (GameObject)UserList[i];
+						GameObject EnermyRole = UserList[i];
 						if (EnermyRole == null)
 							continue;
 						
@@ -411,7 +411,7 @@ public class UserManager : MonoBehaviour
 			{
 				for (int i = 0; i < UserList.Count; i++)
 				{
-					GameObject EnermyRole = (GameObject)UserList[i];
+					GameObject EnermyRole = UserList[i];
 					if (EnermyRole == null)
 						continue;
 					
@@ -449,7 +449,7 @@ public class UserManager : MonoBehaviour
 					{
 						for (int i = 0; i < UserList.Count; i++)
 						{
-							GameObject EnermyRole = (GameObject)UserList[i];
+							GameObject EnermyRole = UserList[i];
 							if (EnermyRole == null)
 								continue;
 							
@@ -464,7 +464,7 @@ public class UserManager : MonoBehaviour
 				{
 					for (int i = 0; i < UserList.Count; i++)
 					{
-						GameObject EnermyRole = (GameObject)UserList[i];
+						GameObject EnermyRole = UserList[i];
 						if (EnermyRole == null)
 							continue;
 						
