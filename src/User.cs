@@ -164,7 +164,7 @@ using UnityEngine;
 		int m_iRandomMove;
 		public const int m_iJANGTYPE_BILLY = 0;
 		int m_iComboType;
-		int m_iComoboCount;
+		int m_iComboCount;
 		public float m_fDistance;
 
 		public List<stSkill> m_SkillList = new List<stSkill>(); 
@@ -559,9 +559,6 @@ using UnityEngine;
 
 		public void Process()
 		{
-			float ox = UserManager.g_UserMgr.GetOtherX(m_iUserIndex);
-			float dis = Global.Instance.GetDistance(m_fX, ox);
-
 			// The fighter is kept within x -213..213. Pushing against an edge scrolls the
 			// background instead, and the other fighter is shifted by the same amount so the
 			// distance between them stays the same.
@@ -2448,13 +2445,13 @@ using UnityEngine;
 					
 					if (pJang != null)
 					{
-						Jang pCrshJang = pJang.GetComponent<Jang>();
+						Jang pMyJang = pJang.GetComponent<Jang>();
 						// When projectiles from both sides overlap, using wider 60x30 boxes, both
 						// are removed at once.
-						if (Global.Instance.HITCHECK(pOtherJang.m_fX - 30, pOtherJang.m_fY - 15, pOtherJang.m_fX + 30, pOtherJang.m_fY + 15, pCrshJang.m_fX - 30, pCrshJang.m_fY - 15, pCrshJang.m_fX + 30, pCrshJang.m_fY + 15))
+						if (Global.Instance.HITCHECK(pOtherJang.m_fX - 30, pOtherJang.m_fY - 15, pOtherJang.m_fX + 30, pOtherJang.m_fY + 15, pMyJang.m_fX - 30, pMyJang.m_fY - 15, pMyJang.m_fX + 30, pMyJang.m_fY + 15))
 						{
 							pOtherJang.m_bLife = false;
-							pCrshJang.m_bLife = false;
+							pMyJang.m_bLife = false;
 						}
 					}
 				}
@@ -2541,8 +2538,7 @@ using UnityEngine;
 		
 		void ProcHitTime()
 		{
-			float tempTime = Time.time;
-			if (tempTime - m_fHitTime >= m_fHitTimeDelay)
+			if (Time.time - m_fHitTime >= m_fHitTimeDelay)
 			{
 				m_bHitTimeFlag = false;
 			}
